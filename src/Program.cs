@@ -32,7 +32,7 @@ namespace Resident_Evil_0___Health_viewer
 
             if (g_Game.MainModule == null)
             {
-                MessageBox.Show("Please, Launch the g_Game.");
+                MessageBox.Show("Please, Launch the game.");
                 Environment.Exit(1);
             }
 
@@ -110,7 +110,7 @@ namespace Resident_Evil_0___Health_viewer
                 }
                 catch
                 {
-                    MessageBox.Show("The g_Game has been closed.");
+                    MessageBox.Show("The game has been closed.");
                     Environment.Exit(1);
                 }
             }
@@ -146,7 +146,7 @@ namespace Resident_Evil_0___Health_viewer
                 }
                 catch
                 {
-                    MessageBox.Show("The g_Game has been closed.");
+                    MessageBox.Show("The game has been closed.");
                     Environment.Exit(1);
                 }
             }
@@ -174,7 +174,7 @@ namespace Resident_Evil_0___Health_viewer
                 }
                 catch
                 {
-                    MessageBox.Show("The g_Game has been closed.");
+                    MessageBox.Show("The game has been closed.");
                     Environment.Exit(1);
                     // Never reached, since Environment.Exit does not return; the compiler still
                     // needs a return on this path.
