@@ -183,4 +183,24 @@ namespace Resident_Evil_0___Health_viewer
             }
         }
     }
+
+    public class Program
+    {
+        [STAThread]
+        static void Main(string[] args)
+        {
+            MemoryValues Values = new MemoryValues("re0hd");
+
+            if (args.Length > 0)
+            {
+                Values.LanguageValue = uint.Parse(args[0]);
+            }
+            if (args.Length > 1)
+            {
+                Values.LanguageCrash = uint.Parse(args[1]);
+            }
+
+            MessageBox.Show("Room: " + Values.RoomIDCur() + "\nNext room: " + Values.RoomIDNext() + "\nMenu: " + Values.MenuID + "\nLanguage: " + Values.LanguageValue + "\nLanguage crash: " + Values.LanguageCrash);
+        }
+    }
 }
