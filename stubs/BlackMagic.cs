@@ -17,7 +17,7 @@ namespace Magic
 
     public class BlackMagic
     {
-        int m_iProcessId;
+        int g_iProcessId;
 
         public ProcessModule MainModule { get; private set; }
 
@@ -29,7 +29,7 @@ namespace Magic
             }
 
             Open(iProcessId, 0).Dispose();
-            m_iProcessId = iProcessId;
+            g_iProcessId = iProcessId;
             MainModule = Process.GetProcessById(iProcessId).MainModule;
             return true;
         }
@@ -38,7 +38,7 @@ namespace Magic
         {
             byte[] bytes = new byte[4];
 
-            using (FileStream memory = Open(m_iProcessId, uAddress))
+            using (FileStream memory = Open(g_iProcessId, uAddress))
             {
                 if (memory.Read(bytes, 0, 4) != 4)
                 {
@@ -50,7 +50,7 @@ namespace Magic
 
         public void WriteUInt(uint uAddress, uint uValue)
         {
-            using (FileStream memory = Open(m_iProcessId, uAddress))
+            using (FileStream memory = Open(g_iProcessId, uAddress))
             {
                 memory.Write(BitConverter.GetBytes(uValue), 0, 4);
             }
