@@ -16,13 +16,13 @@ namespace Resident_Evil_0___Health_viewer
         uint g_uBaseAddress;
         bool g_bIsReset;
 
-        public MemoryValues(string g_sGameName)
+        public MemoryValues(string sGameName)
         {
             g_Game = new BlackMagic();
 
             try
             {
-                g_Game.OpenProcessAndThread(SProcess.GetProcessFromProcessName(g_sGameName));
+                g_Game.OpenProcessAndThread(SProcess.GetProcessFromProcessName(sGameName));
             }
             catch
             {
